@@ -24,5 +24,6 @@ public class ADV : MonoBehaviour {
 	}
 
 	public void showADV() {
+		Appodeal.show(2);
 	}
 }

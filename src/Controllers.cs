@@ -53,7 +53,7 @@ public class AutoActions
         if (UnityEngine.Input.GetKey(KeyCode.N)) { keyN.hold |= z; }
         if (UnityEngine.Input.GetKey(KeyCode.L)) { keyL.hold |= z; }
         if (UnityEngine.Input.GetKey(KeyCode.R)) { keyR.hold |= z; }
-        if (UnityEngine.Input.GetKeyDown(KeyCode.C)) { keyC.down |= z; }
+        if (UnityEngine.Input.GetKey(KeyCode.C)) { keyC.hold |= z; }
       }
 
 

@@ -25,11 +25,8 @@ public class StrassenKarte : MonoBehaviour {
 		for (int i = 0; i < alle.strassen.Count; i++) {
 			GameObject straße = alle.strassen[i] as GameObject;
 			Vector3 center = straße.transform.position;
-			// findeFeldAt reads only x and z, so the up offsets fall in the same cells as the
-			// unshifted points. Traced for one road: center, left and right cells each get it
-			// once, and KartenFeld.addNew drops the repeats.
 			Vector3 right = Vector3.right * 5;
-			Vector3 up = Vector3.up * 5;
+			Vector3 up = Vector3.forward * 5;
 			
 			addNew(straße, center);
 			addNew(straße, center - up);
