@@ -35,8 +35,10 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>()) if (b.enabled) send(b, "Start");
 		}
 
+		/// does nothing once the game has quit
 		public static void frame()
 		{
+			if (quit) return;
 			frames++;
 			Time.deltaTime = step;
 			Time.time = (float)(frames * (double)step);
