@@ -154,8 +154,7 @@ public class JobTests
 	public void ScaleClickSetsTheAimedSpeedAndTheNeedlesShowIt()
 	{
 		Spiel s = new Spiel();
-		Vector3 null0 = s.screen("Pivot0");
-		Vector3 at30 = null0 + Vector3.up * 3 * Vector3.Distance(null0, s.screen("Pivot1"));
+		Vector3 at30 = s.skala(30);
 		s.mouse(150, at30);
 		Assert.Equal(3f, s.auto(1).fore.speed, 2);
 		Assert.Equal(30f, s.gui.speedometer.speedAim, 2);
@@ -192,8 +191,7 @@ public class JobTests
 	{
 		Spiel s = new Spiel(touch: true);
 		Assert.Equal(2, Game.Controls.fingersUsed);
-		Vector3 null0 = s.screen("Pivot0");
-		Vector2 at40 = null0 + Vector3.up * 4 * Vector3.Distance(null0, s.screen("Pivot1"));
+		Vector2 at40 = s.skala(40);
 		s.touch(1, at40, new Vector2(640, 200));
 		s.touch(100, at40, new Vector2(600, 280));
 		Assert.Equal(4f, s.auto(1).fore.speed, 2);

@@ -87,8 +87,7 @@ public class RuleTests
 		s.play(1, KeyCode.C); s.play(150); s.play(1, KeyCode.C);
 		Assert.Equal(3, Game.Controls.fingersUsed);
 		Assert.Equal("", s.gui.message.text);
-		Vector3 null0 = s.screen("Pivot0");
-		s.mouse(100, null0 + Vector3.up * 4 * Vector3.Distance(null0, s.screen("Pivot1")));
+		s.mouse(100, s.skala(40));
 		Assert.Equal(40f, s.gui.speedometer.speedAim, 1);
 		Assert.Equal(0f, s.auto(1).fore.speed);
 		s.play(1, KeyCode.C);

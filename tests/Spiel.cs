@@ -33,4 +33,11 @@ public class Spiel
 
 	/// where a GUI object lies on the screen
 	public Vector3 screen(string name) { return scene.guiCamera.WorldToScreenPoint(GameObject.Find(name).transform.position); }
+
+	/// where a speed below 50 lies on the speedometer's scale
+	public Vector3 skala(float speed)
+	{
+		Vector3 null0 = screen("Pivot0");
+		return null0 + Vector3.up * speed / 10 * Vector3.Distance(null0, screen("Pivot1"));
+	}
 }
