@@ -113,6 +113,7 @@ public class JobTests
 	public void CKeyChangesTheControlModeWithATimedMessage()
 	{
 		Spiel s = new Spiel();
+		s.play(1);
 		s.play(1, KeyCode.C);
 		Assert.Equal(2, Game.Controls.fingersUsed);
 		Assert.Equal("Two-Finger control mode selected", s.gui.message.text);
