@@ -31,13 +31,15 @@ public class AmpelTests
 		Light licht = quelle.AddComponent<Light>();
 		EngineLoop.start();
 
-		string lit = "";
+		// the lamps are dark before the first switch
+		string lit = "", last = "";
 		var times = new System.Collections.Generic.List<float>();
 		for (int i = 0; i < 350; i++)
 		{
 			EngineLoop.frame();
 			string now = (rot.color.r > 0.5f ? "R" : "") + (gelb.color.r > 0.5f ? "Y" : "") + (gruen.color.g > 0.5f ? "G" : "");
-			if (lit.EndsWith(now)) continue;
+			if (now == last) continue;
+			last = now;
 			lit += (lit == "" ? "" : ",") + now;
 			times.Add(Time.time);
 			if (now == "RY") { Assert.Equal(2.5f, licht.transform.position.y, 3); Assert.Equal(0.9f, licht.color.r, 3); Assert.Equal(0.45f, licht.color.g, 3); }

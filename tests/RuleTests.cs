@@ -40,10 +40,9 @@ public class RuleTests
 		Vector3 at60 = mitte + new Vector3(-(float)Math.Cos(a), (float)Math.Sin(a), 0) * Vector3.Distance(s.screen("Pivot2"), mitte);
 		Vector3 p4 = s.screen("Pivot4");
 		Vector3 at72 = p4 + (s.screen("Pivot5") - p4) * 0.2f;
-		foreach (Vector3 at in new[] { at60, at72 })
+		foreach (var (at, speed) in new[] { (at60, 60f), (at72, 72f) })
 		{
 			s.mouse(200, at);
-			float speed = at.Equals(at60) ? 60 : 72;
 			Assert.Equal(speed, s.gui.speedometer.speedAim, 1);
 			Assert.Equal(speed / 10, s.auto(1).fore.speed, 2);
 			Vector3 nadel = s.screen("NadelIst");
