@@ -2,7 +2,7 @@
  * Shows timed messages through one shared static TextMesh, which must be assigned before
  * updateText runs. setText stores the text and start time, then updateText, called each frame,
  * writes it once and clears it after the duration. eventHide starts true, so the first update
- * clears the mesh.
+ * clears the mesh, unless a message waits: setText drops a pending clear.
  */
 using UnityEngine;
 
@@ -24,6 +24,7 @@ public static void setText(float Duration, string Text) {
 	timeStart = Time.time;		//	until overwritten with empty text
 	timerEnabled = true;
 	eventShow = true;
+	eventHide = false;
 }
 public static void updateText() {
 	if (eventShow) {

@@ -113,13 +113,19 @@ public class JobTests
 	public void CKeyChangesTheControlModeWithATimedMessage()
 	{
 		Spiel s = new Spiel();
-		s.play(1);
 		s.play(1, KeyCode.C);
 		Assert.Equal(2, Game.Controls.fingersUsed);
 		Assert.Equal("Two-Finger control mode selected", s.gui.message.text);
-		s.play(99);
+		s.play(1); s.play(1, KeyCode.C);
+		Assert.Equal(3, Game.Controls.fingersUsed);
+		s.play(98);
 		Assert.Equal("Two-Finger control mode selected", s.gui.message.text);
-		s.play(2);
+		// the next message comes in the frame after the last one timed out
+		s.play(1, KeyCode.C);
+		Assert.Equal("One-Finger control mode selected", s.gui.message.text);
+		s.play(99);
+		Assert.Equal("One-Finger control mode selected", s.gui.message.text);
+		s.play(3);
 		Assert.Equal("", s.gui.message.text);
 	}
 
