@@ -296,13 +296,13 @@ public class AutoController : MonoBehaviour
 		if(this.ziel.strasse == null) return;
 
 		// with a given ziel-drift in the range of -1 to 1 (left/right of the road) attempt to correct ...
-		float ziel = drift.now;
+		float zielDrift = drift.now;
 		// give some space left/right from the road 
 		float diff = Mathf.Abs(drift.now);
 		// very slowly forward in direction of car
 		if(diff < 0.6f)actions.keyUp.down |= I;
 		// turn towards track in proportion to drift and favoured direction ...
-		if(diff > 0f)actions.turnAuto += ziel * turn.limit.y * 1.6f;
+		if(diff > 0f)actions.turnAuto += zielDrift * turn.limit.y * 1.6f;
 	}
 
 	/// called from fixedUpdate()

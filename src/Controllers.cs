@@ -35,25 +35,25 @@ public class AutoActions
 
     public void mapInputs()
       {
-        bool z = true;
-        if (UnityEngine.Input.GetKey(KeyCode.Keypad8) | UnityEngine.Input.GetKey(KeyCode.UpArrow)) { keyUp.down |= z; }
-        if (UnityEngine.Input.GetKey(KeyCode.Keypad5) | UnityEngine.Input.GetKey(KeyCode.DownArrow)) { keyDn.down |= z; }
+        bool on = true;
+        if (UnityEngine.Input.GetKey(KeyCode.Keypad8) | UnityEngine.Input.GetKey(KeyCode.UpArrow)) { keyUp.down |= on; }
+        if (UnityEngine.Input.GetKey(KeyCode.Keypad5) | UnityEngine.Input.GetKey(KeyCode.DownArrow)) { keyDn.down |= on; }
 
-        if (UnityEngine.Input.GetKey(KeyCode.Keypad4) | UnityEngine.Input.GetKey(KeyCode.LeftArrow)) { keyLt.down |= z; }
-        if (UnityEngine.Input.GetKey(KeyCode.Keypad6) | UnityEngine.Input.GetKey(KeyCode.RightArrow)) { keyRt.down |= z; }
+        if (UnityEngine.Input.GetKey(KeyCode.Keypad4) | UnityEngine.Input.GetKey(KeyCode.LeftArrow)) { keyLt.down |= on; }
+        if (UnityEngine.Input.GetKey(KeyCode.Keypad6) | UnityEngine.Input.GetKey(KeyCode.RightArrow)) { keyRt.down |= on; }
 
-        if (UnityEngine.Input.GetKeyDown(KeyCode.A)) { keyA.down |= z; }
-        if (UnityEngine.Input.GetKeyDown(KeyCode.N)) { keyN.down |= z; }
-        if (UnityEngine.Input.GetKeyDown(KeyCode.L)) { keyL.down |= z; }
-        if (UnityEngine.Input.GetKeyDown(KeyCode.R)) { keyR.down |= z; }
-        if (UnityEngine.Input.GetKeyDown(KeyCode.C)) { keyC.down |= z; }
-        if (UnityEngine.Input.GetKeyDown(KeyCode.Escape)) { keyEsc.down |= z; }
+        if (UnityEngine.Input.GetKeyDown(KeyCode.A)) { keyA.down |= on; }
+        if (UnityEngine.Input.GetKeyDown(KeyCode.N)) { keyN.down |= on; }
+        if (UnityEngine.Input.GetKeyDown(KeyCode.L)) { keyL.down |= on; }
+        if (UnityEngine.Input.GetKeyDown(KeyCode.R)) { keyR.down |= on; }
+        if (UnityEngine.Input.GetKeyDown(KeyCode.C)) { keyC.down |= on; }
+        if (UnityEngine.Input.GetKeyDown(KeyCode.Escape)) { keyEsc.down |= on; }
 
-        if (UnityEngine.Input.GetKey(KeyCode.A)) { keyA.hold |= z; }
-        if (UnityEngine.Input.GetKey(KeyCode.N)) { keyN.hold |= z; }
-        if (UnityEngine.Input.GetKey(KeyCode.L)) { keyL.hold |= z; }
-        if (UnityEngine.Input.GetKey(KeyCode.R)) { keyR.hold |= z; }
-        if (UnityEngine.Input.GetKey(KeyCode.C)) { keyC.hold |= z; }
+        if (UnityEngine.Input.GetKey(KeyCode.A)) { keyA.hold |= on; }
+        if (UnityEngine.Input.GetKey(KeyCode.N)) { keyN.hold |= on; }
+        if (UnityEngine.Input.GetKey(KeyCode.L)) { keyL.hold |= on; }
+        if (UnityEngine.Input.GetKey(KeyCode.R)) { keyR.hold |= on; }
+        if (UnityEngine.Input.GetKey(KeyCode.C)) { keyC.hold |= on; }
       }
 
 
@@ -123,9 +123,9 @@ public class CameraController : MonoBehaviour
         // camera moves radial to track object, over terrain
         Vector3 v2d = trackObject.transform.position - mainCamera.transform.position;
         Vector3 v2n = v2d.normalized;
-        float myd = v2d.magnitude;
-        float dmy = (myd - 2.5f);
-        v1 += v2n * dmy * Time.deltaTime * 1.833f;
+        float dist = v2d.magnitude;
+        float ddist = (dist - 2.5f);
+        v1 += v2n * ddist * Time.deltaTime * 1.833f;
         // position over terrain with angle constraints
         float miny = Mathf.Max( trackObject.transform.position.y + 1.0f, getTerrainHeigth( v1 ) + 0.50f );
         v1.y = Mathf.Max( v1.y, miny );
@@ -230,10 +230,10 @@ public class CarsController : MonoBehaviour
         // calculate fps
         ++frame.count;
         frame.delta += Time.deltaTime;
-        float z = Time.time;
-        if (z - frame.time >= 1.0f)
+        float now = Time.time;
+        if (now - frame.time >= 1.0f)
           {
-            frame.time = z;
+            frame.time = now;
             frame.fpsValue.text = frame.count.ToString();
             frame.count = 0; frame.delta = 0;
           }

@@ -26,17 +26,17 @@ public class StrassenKarte : MonoBehaviour {
 			GameObject straße = alle.strassen[i] as GameObject;
 			Vector3 center = straße.transform.position;
 			Vector3 right = Vector3.right * 5;
-			Vector3 up = Vector3.forward * 5;
+			Vector3 forward = Vector3.forward * 5;
 			
 			addNew(straße, center);
-			addNew(straße, center - up);
-			addNew(straße, center - right - up);
+			addNew(straße, center - forward);
+			addNew(straße, center - right - forward);
 			addNew(straße, center - right);
-			addNew(straße, center + right - up);
+			addNew(straße, center + right - forward);
 			addNew(straße, center + right);
-			addNew(straße, center - right + up);
-			addNew(straße, center + up);
-			addNew(straße, center + right + up);	
+			addNew(straße, center - right + forward);
+			addNew(straße, center + forward);
+			addNew(straße, center + right + forward);	
 		}
 	}
 	/// <summary>
@@ -76,11 +76,11 @@ public class KartenFeld {
 	public System.Collections.ArrayList strassen = new System.Collections.ArrayList();
 
 	public void addNew(GameObject strasse) {
-		int unusedId = strasse.GetInstanceID();
+		int strassenId = strasse.GetInstanceID();
 		// Only the last added road's id is kept, so a road is skipped only when it comes twice in
 		// a row.
-		if (this.id == unusedId) return; 
-		this.id = unusedId;
+		if (this.id == strassenId) return; 
+		this.id = strassenId;
 		this.strassen.Add(strasse);
 	}
 }
