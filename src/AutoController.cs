@@ -323,8 +323,8 @@ public class AutoController : MonoBehaviour
 			Vector3 d2 = new Vector3(ln.z, -ln.x, 0f).normalized;
 
 			ap.car.s0 = p0;			
-			ap.car.s1 = p0 + d1 * (float)Screen.height * 0.05f;
-			ap.car.s2 = p0 + d2 * (float)Screen.height * 0.05f;
+			ap.car.s1 = p0 + d1 * Screen.height * 0.05f;
+			ap.car.s2 = p0 + d2 * Screen.height * 0.05f;
 		
 			// first frame of holding
 			if(ap.down)
@@ -418,7 +418,7 @@ public class AutoController : MonoBehaviour
 			{
 				// explained drawn range values in percent of screen-height umped to gui-height umped to 100% value 
 				float dl = ds.magnitude;	                // full length
-				float rr = (float)Screen.height * 0.24f;	// range to temporarily show GUI-motion-value
+				float rr = Screen.height * 0.24f;	// range to temporarily show GUI-motion-value
 				float ra = dl / rr;                         // (~)full back (1.0), completely inside (0.0)"
 				// small dead zone when staying close to start point (where the destance indicator itself is)
 				float pc;
@@ -676,14 +676,10 @@ public class AutoController : MonoBehaviour
 		KartenFeld kaFeld2  = karte.findeFeldAt(forward);
 		if(kaFeld2 != null)
 		{
-			Vector3 pos;
 			// compute left/center/right along computed direction
-			pos = forward - t.right * 1.25f;
-			Vector3 left  = pos;
-			pos = forward;
-			Vector3 mid   = pos;
-			pos = forward + t.right * 1.25f;
-			Vector3 right = pos;
+			Vector3 left  = forward - t.right * 1.25f;
+			Vector3 mid   = forward;
+			Vector3 right = forward + t.right * 1.25f;
 			// let three hops check the distance to corners
 			Vector3   drg = Vector3.zero;
 			Vector3   drz = new Vector3(1000f, 1000f, 1000f);

@@ -61,7 +61,7 @@ public  GuiSpeedometer speedometer=new GuiSpeedometer();
            {  Touch tch=Input.touches[i];
               bool down=(tch.phase==TouchPhase.Began);
               bool hold=(tch.phase==TouchPhase.Stationary)|(tch.phase==TouchPhase.Moved);
-              Vector3 spos= (Vector3)tch.position;
+              Vector3 spos= tch.position;
               addInputsOfOneHand(actions,down,hold,spos);
             }
           } //if
@@ -122,7 +122,7 @@ public  GuiSpeedometer speedometer=new GuiSpeedometer();
 
  void adaptItemsToScreenRatio()
   { int w=Screen.width; int h=Screen.height; 
-    float ratio=(float)w/(float)h;
+    float ratio=(float)w/h;
     float hfix=8.9f;
     float dif=hfix*(1-ratio*9/16);
     for(int i=0;i<adaptItems.Length;i++) 
