@@ -345,7 +345,7 @@ public class AutoController : MonoBehaviour
 				// direction and length if necessary
 				float dx = ap.joy.s1.x - ap.joy.s0.x;
 				float dy = ap.joy.s1.y - ap.joy.s0.y;
-				float deg = Mathf.Atan2(dy, dx) * 180f / 3.1415927f + 90f;
+				float deg = Mathf.Atan2(dy, dx) * 180f / Mathf.PI + 90f;
 				ap.joy.g2.transform.eulerAngles = new Vector3(0f, 0f, deg);
 			}
 		}
@@ -893,7 +893,7 @@ public class AutoBanner
 		if(enabled == false) return;
 		switch(type)
 		{
-			case 1: // - laser
+			case AutoBannerType.ThreeLiner: // - laser
 				if((Time.time - timestamp) >= interval)
 				{
 					timestamp = Time.time;
@@ -928,7 +928,7 @@ public class AutoBanner
 		if(valid == false | enabled == false) return;
 		if(ac.gob.name == "LasterGruen")
 		{
-			type      = 1;
+			type      = AutoBannerType.ThreeLiner;
 			interval  = 5f;
 			timestamp = Time.time;
 		}
